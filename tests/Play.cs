@@ -14,12 +14,17 @@ static class Play
 		get { return GameManager.instance; }
 	}
 
-	// The level select screen with nothing saved but what is given.
-	public static LoadingScenes Menu(int unlocklevel = 0)
+	// The level select screen with nothing saved but the open levels and their stars.
+	public static LoadingScenes Menu(int unlocklevel = 0, params int[] stars)
 	{
 		PlayerPrefs.DeleteAll();
 		PlayerPrefs.SetInt("unlocklevel", unlocklevel);
+		for (int i = 0; i < stars.Length; i++)
+		{
+			PlayerPrefs.SetInt("level" + i, stars[i]);
+		}
 		Time.timeScale = 1f;
+		GameManager.CurrLevel = 0;
 		S_Ads._instance.RewardedVideoReady = false;
 		Scenes.Register();
 		Engine.LoadScene(0);
@@ -38,6 +43,11 @@ static class Play
 	public static GameObject Find(string name)
 	{
 		return GameObject.Find(name);
+	}
+
+	public static bool Shown(GameObject level, string child)
+	{
+		return level.transform.Find(child).gameObject.activeSelf;
 	}
 
 	public static GameObject Shoot()
