@@ -54,6 +54,7 @@ static class Play
 	{
 		Engine.TouchDown(new Vector2(960, 300));
 		Engine.TouchUp();
+		Engine.Frame();
 		return Find("Cannon").GetComponent<ShooterScript>().CloneBall;
 	}
 
