@@ -167,7 +167,6 @@ namespace UnityEngine
 		public string tag
 		{
 			get { return go.tag; }
-			set { go.tag = value; }
 		}
 
 		public bool CompareTag(string t)
@@ -244,7 +243,6 @@ namespace UnityEngine
 		public Transform parent
 		{
 			get { return parentT; }
-			set { SetParent(value); }
 		}
 
 		public int childCount
