@@ -14,7 +14,7 @@ public class CameraScript : MonoBehaviour
     {
         // This forces a 16:9 aspect and a half-height of 5.4, so the view is 10.8 world units tall
         // and 19.2 wide.
-        Camera.main.aspect = 1.7777778f;
+        Camera.main.aspect = virtualWidth / virtualHeight;
         Camera.main.orthographicSize = 5.4f;
 
     }

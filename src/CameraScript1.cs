@@ -7,7 +7,7 @@ public class CameraScript1 : MonoBehaviour
     void Start()
     {
         float targetaspect = 1920.0f / 1080.0f;
-        float windowaspect = (float)Screen.width / (float)Screen.height;
+        float windowaspect = (float)Screen.width / Screen.height;
         float scaleheight = windowaspect / targetaspect;
         Camera camera = GetComponent<Camera>();
 
