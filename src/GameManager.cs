@@ -123,7 +123,6 @@ public class GameManager : MonoBehaviour
         SecondaryCamera.gameObject.SetActive(false);
         CanMove = true;
         Time.timeScale = 1f;
-        int unlocklevel = PlayerPrefs.GetInt("unlocklevel", 0);
 
 
         for (int i = 0; i < LevelParent.transform.childCount; i++)
@@ -304,7 +303,6 @@ public class GameManager : MonoBehaviour
     public void NextLevelButton()
     {
 
-        int unlocklevel = PlayerPrefs.GetInt("unlocklevel", 0);
        
         CurrLevel++;
         // Index 1 reloads the game scene for the next level. Past the last level, build index 0 is
