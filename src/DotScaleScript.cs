@@ -6,11 +6,11 @@ public class DotScaleScript : MonoBehaviour
     public void Start()
     {
         // The first fade starts after `seconds`, then a new fade is requested every 2 seconds.
-        InvokeRepeating("ScaletoLarge", seconds, 2f);
+        InvokeRepeating("StartFade", seconds, 2f);
     }
     bool lerpNow;
-    private float TimeScale = 0.1f;
-    void ScaletoLarge()
+    private float FadeTime = 0.1f;
+    void StartFade()
     {
         lerpNow = true;
     }
@@ -24,7 +24,7 @@ public class DotScaleScript : MonoBehaviour
             Color alpha = GetComponent<SpriteRenderer>().color;
 
             // Alpha falls at 10 per second, so dropping from 1 to 0.2 takes about 0.08 seconds.
-            alpha.a -= Time.deltaTime / TimeScale;
+            alpha.a -= Time.deltaTime / FadeTime;
             GetComponent<SpriteRenderer>().color = alpha;
 
             if (alpha.a <= 0.2f)
@@ -45,7 +45,7 @@ public class DotScaleScript : MonoBehaviour
 
             // Alpha rises at 1/1.1 per second. On reaching 1 it sets lerpNow itself, so the dot
             // keeps pulsing even between invokes.
-            alpha.a += Time.deltaTime / (TimeScale + 1f);
+            alpha.a += Time.deltaTime / (FadeTime + 1f);
             GetComponent<SpriteRenderer>().color = alpha;
 
             if (alpha.a >= 1)
