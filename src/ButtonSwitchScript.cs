@@ -26,7 +26,7 @@ public class ButtonSwitchScript : MonoBehaviour {
     public Animator Plane;
     public Animator SpringRotater;
 
-    int clockwise;
+    int direction;
     public GameObject ClockWiseRotator, AntiClockwiseRevolver;
     public Animator p1, p2;
     /// <summary>
@@ -40,11 +40,11 @@ public class ButtonSwitchScript : MonoBehaviour {
         {
             // The sign sets the direction. -1 turns clockwise at 120 degrees per second, and each
             // ball hit negates it.
-            clockwise = -1;
+            direction = -1;
         }
         else if (AntiClockwiseRevolver)
         {
-            clockwise = 1;
+            direction = 1;
         }
        Check1 = 0;
     }
@@ -54,12 +54,12 @@ public class ButtonSwitchScript : MonoBehaviour {
         if (ClockWiseRotator)
         {
             print("revolving");
-            ClockWiseRotator.transform.Rotate(new Vector3(0, 0, 1) * clockwise * (120 * Time.deltaTime));
+            ClockWiseRotator.transform.Rotate(new Vector3(0, 0, 1) * direction * (120 * Time.deltaTime));
         }
 
         else if(AntiClockwiseRevolver)
         {
-            AntiClockwiseRevolver.transform.Rotate(new Vector3(0, 0, 1) * clockwise * (120 * Time.deltaTime));
+            AntiClockwiseRevolver.transform.Rotate(new Vector3(0, 0, 1) * direction * (120 * Time.deltaTime));
         }
         
     }
@@ -74,7 +74,7 @@ public class ButtonSwitchScript : MonoBehaviour {
             if(ClockWiseRotator || AntiClockwiseRevolver)
             {
                print("change rotation");
-                clockwise = clockwise * -1;
+                direction = direction * -1;
             }
 
             else if (Plane)
