@@ -32,7 +32,7 @@ public class BallScript : MonoBehaviour
 
         Destroy(this.gameObject);
     }
-    void CancelDestory()
+    void CancelDestroy()
     {
 
         print("invoke Cancelled for ball ====== " + this.name);
@@ -49,7 +49,7 @@ public class BallScript : MonoBehaviour
         if (other.CompareTag("CancelDestroyBall"))
         {
 
-            CancelDestory();
+            CancelDestroy();
             // After entering the bucket, bucketflag makes later "sharp" triggers harmless, so a
             // ball resting in the bucket never bursts.
             bucketflag = true;
