@@ -406,7 +406,7 @@ public class GameManager : MonoBehaviour
 
     public void LevelFailed()
     {
-
+        stop = true;
         Destroy(BallsParent.gameObject);
         Time.timeScale = 1f;
         ReviveDialogBox.gameObject.SetActive(false);

@@ -111,6 +111,9 @@ public class LevelTests
 		Engine.Run(0.2f);
 		Assert.True(game.LevelFailedDialogBox.activeSelf);
 		Assert.True(game.BallsParent == null);
+		S_Ads._instance.RewardedVideoReady = true;
+		Engine.Run(60f);
+		Assert.False(game.ReviveDialogBox.activeSelf);
 	}
 
 	[Fact]
