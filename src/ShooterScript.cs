@@ -266,6 +266,7 @@ public class ShooterScript : MonoBehaviour
 					}
 				}
 				guiflag = false;
+				break;
 			}
 		}
 	}

@@ -97,6 +97,10 @@ public class LevelTests
 		Assert.False(Cannon.transform.Find("PressedState").gameObject.activeSelf);
 		Engine.Contact(ball, Cannon.gameObject);
 		Assert.True(Cannon.GetComponent<SpriteRenderer>().enabled);
+
+		Engine.TouchDown(new Vector2(960, 300));
+		Engine.Touches(new Touch { position = new Vector2(960, 300), phase = TouchPhase.Ended }, new Touch { position = new Vector2(600, 300), fingerId = 1 });
+		Assert.Equal(47, GameManager.NumOfBalls);
 	}
 
 	[Fact]
