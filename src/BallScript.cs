@@ -98,7 +98,7 @@ public class BallScript : MonoBehaviour
             // same impulse whatever speed it came in at.
             GetComponent<Rigidbody2D>().velocity = new Vector2(0, 0);
             GetComponent<Rigidbody2D>().angularVelocity = 0;
-            GetComponent<Rigidbody2D>().AddRelativeForce(other.transform.right * 900);
+            GetComponent<Rigidbody2D>().AddForce(other.transform.right * 900);
             SoundScript.instance.WindBlowerSoundEffect();
 
         }
@@ -120,7 +120,7 @@ public class BallScript : MonoBehaviour
             print("Wind Blower trigger");
             GetComponent<Rigidbody2D>().velocity = new Vector2(0, 0);
             GetComponent<Rigidbody2D>().angularVelocity = 0;
-            GetComponent<Rigidbody2D>().AddRelativeForce(other.transform.right * 900);
+            GetComponent<Rigidbody2D>().AddForce(other.transform.right * 900);
         }
 
     }

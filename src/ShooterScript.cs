@@ -280,7 +280,7 @@ public class ShooterScript : MonoBehaviour
 
 		// velocity comes from the last LateUpdate preview, already clamped to 2–14, so the shot
 		// matches the arc shown.
-		CloneBall.GetComponent<Rigidbody2D>().AddRelativeForce(transform.up * velocity * speed);
+		CloneBall.GetComponent<Rigidbody2D>().AddForce(transform.up * velocity * speed);
 		SoundScript.instance.CannonShotPlaySound();
 
 	}

@@ -91,9 +91,8 @@ namespace UnityEngine
 		public Vector2 velocity;
 		public float angularVelocity;
 
-		// One 50 Hz physics step of a unit mass. The body keeps the rotation it was made with,
-		// identity for every ball here, so the force is not turned.
-		public void AddRelativeForce(Vector2 force)
+		// One 50 Hz physics step of a unit mass, the force in world space.
+		public void AddForce(Vector2 force)
 		{
 			velocity += force * 0.02f;
 		}
