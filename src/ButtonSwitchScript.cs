@@ -247,7 +247,7 @@ public class ButtonSwitchScript : MonoBehaviour {
 
     }
 
-    void OnTriggerExit2D()
+    void OnTriggerExit2D(Collider2D other)
     {
 
         if (this.CompareTag("keepOnPress"))
@@ -264,9 +264,9 @@ public class ButtonSwitchScript : MonoBehaviour {
                 
             }
         }
-        if (BasketPressSwitch)
+        if (BasketPressSwitch && other.CompareTag("Basket"))
         {
-            // The count goes down on every exit, whatever object leaves.
+            // The count goes down when a basket leaves, as it goes up when one enters.
             SwitchCount--;
         }
     }

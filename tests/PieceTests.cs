@@ -103,6 +103,9 @@ public class PieceTests
 		Engine.Contact(Play.Find("Basket2"), basketSwitch);
 		Engine.Separate(Play.Find("Basket2"), basketSwitch);
 		Engine.Contact(Play.Find("Basket2"), basketSwitch);
+		ball = Play.Shoot();
+		Engine.Contact(ball, basketSwitch);
+		Engine.Separate(ball, basketSwitch);
 		Assert.Empty(Triggers("BasketPlane"));
 		Engine.Contact(Play.Find("Basket3"), basketSwitch);
 		Assert.Equal(new List<string> { "movePlane" }, Triggers("BasketPlane"));
