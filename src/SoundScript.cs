@@ -199,6 +199,10 @@ public class SoundScript : MonoBehaviour
 		// These go through the static instance, so a button on a copy that was destroyed still
 		// reaches the surviving one.
 		instance.myAudiSource.mute = false;
+		if (instance.CannonBlast)
+		{
+			instance.CannonBlast.mute = false;
+		}
 
 	}
 
@@ -206,6 +210,10 @@ public class SoundScript : MonoBehaviour
 	{
 		PlayerPrefs.SetString("SoundFlag", "off");
 		instance.myAudiSource.mute = true;
+		if (instance.CannonBlast)
+		{
+			instance.CannonBlast.mute = true;
+		}
 	}
 
 	/// <summary>
@@ -216,6 +224,10 @@ public class SoundScript : MonoBehaviour
 	{
 		PlayerPrefs.SetString("SoundFlag", "on");
 		instance.myAudiSource.mute = false;
+		if (instance.CannonBlast)
+		{
+			instance.CannonBlast.mute = false;
+		}
 		sOn.gameObject.SetActive(false);
 		sOff.gameObject.SetActive(true);
 

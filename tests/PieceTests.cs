@@ -186,14 +186,14 @@ public class PieceTests
 		Assert.DoesNotContain("sound:", Play.Log(() => Play.Shoot()));
 		sound.TurnMusicOn();
 		sound.TurnSoundEffectOn();
-		Assert.False(sound.myAudiSource.mute || sound.musicAudiSource.mute);
+		Assert.False(sound.myAudiSource.mute || sound.CannonBlast.mute || sound.musicAudiSource.mute);
 		Assert.Equal("on", PlayerPrefs.GetString("SoundFlag"));
 		sound.TurnMusicOff();
 		sound.TurnSoundEffectOff();
-		Assert.True(sound.myAudiSource.mute && sound.musicAudiSource.mute);
+		Assert.True(sound.myAudiSource.mute && sound.CannonBlast.mute && sound.musicAudiSource.mute);
 		Assert.Equal("off", PlayerPrefs.GetString("MusicFlag"));
 		sound.RESTORESound();
-		Assert.False(sound.myAudiSource.mute || sound.musicAudiSource.mute || sound.sOn.activeSelf || sound.mOn.activeSelf);
+		Assert.False(sound.myAudiSource.mute || sound.CannonBlast.mute || sound.musicAudiSource.mute || sound.sOn.activeSelf || sound.mOn.activeSelf);
 		Assert.True(sound.sOff.activeSelf && sound.mOff.activeSelf);
 
 		GameObject second = Object.Instantiate(sound.gameObject);
